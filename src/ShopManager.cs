@@ -50,7 +50,10 @@ public class Shop : MonoBehaviour, IStoreListener
         module.useFakeStoreUIMode = FakeStoreUIMode.StandardUser;
         ConfigurationBuilder builder = ConfigurationBuilder.Instance(module);
 
+        builder.AddProduct("Waves", ProductType.NonConsumable, new IDs() { { "waves", GooglePlay.Name } });
+        builder.AddProduct("Loops", ProductType.NonConsumable, new IDs() { { "loops", GooglePlay.Name } });
         builder.AddProduct("Remove Ads", ProductType.NonConsumable, new IDs() { { "remove_ads", GooglePlay.Name } });
+        builder.AddProduct("Full Pack", ProductType.NonConsumable, new IDs() { { "full_pack", GooglePlay.Name } });
         UnityPurchasing.Initialize(this, builder);
     }
 

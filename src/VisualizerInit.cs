@@ -151,7 +151,7 @@ public class VisualizerInit : MonoBehaviour {
 				float V_Dark_temp = 0;
 				
 				if(V_ynum!=1) {
-					V_Dark_temp=V_dark+(1-V_dark)*(1-Mathf.Abs(V_xnum-1-i*2)/(float)(V_xnum-1));
+					V_Dark_temp=V_dark+(1-V_dark)*(1-Mathf.Abs(V_ynum-1-i*2)/(float)(V_ynum-1));
 				} else {
 					V_Dark_temp = 1;
 				}			

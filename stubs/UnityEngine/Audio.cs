@@ -1,0 +1,171 @@
+// Stand-in for the Unity engine (not the engine): clips with samples, sources whose time advances
+// with the frames, the listener's spectrum of what plays now, mixers that store their values, and
+// a microphone that records silence. No sound is output.
+using System;
+using System.Collections.Generic;
+using NAudio.Dsp;
+
+namespace UnityEngine
+{
+    public sealed class AudioClip : Object
+    {
+        float[] data;
+        public int samples { get; private set; }
+        public int channels { get; private set; }
+        public int frequency { get; private set; }
+        public float length { get { return frequency == 0 ? 0 : samples / (float)frequency; } }
+
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, data = new float[lengthSamples * channels] };
+        }
+
+        /// <summary>Interleaved samples from the given sample frame on.</summary>
+        public bool GetData(float[] buffer, int offsetSamples)
+        {
+            Array.Copy(data, offsetSamples * channels, buffer, 0, Math.Min(buffer.Length, data.Length - offsetSamples * channels));
+            return true;
+        }
+
+        public bool SetData(float[] buffer, int offsetSamples)
+        {
+            Array.Copy(buffer, 0, data, offsetSamples * channels, Math.Min(buffer.Length, data.Length - offsetSamples * channels));
+            return true;
+        }
+
+        internal float Sample(int frame, int channel)
+        {
+            return frame < 0 || frame >= samples ? 0 : data[frame * channels + Math.Min(channel, channels - 1)];
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        class Voice { public AudioClip clip; public float time; }
+
+        public AudioClip clip;
+        public float volume = 1f;
+        public float pitch = 1f;
+        public float panStereo;
+        public bool mute;
+        public bool loop;
+        public Audio.AudioMixerGroup outputAudioMixerGroup;
+
+        float mTime;
+        bool playing, paused;
+        readonly List<Voice> voices = new List<Voice>();
+
+        public float time
+        {
+            get { return mTime; }
+            set { mTime = clip == null ? 0 : Mathf.Clamp(value, 0, clip.length); }
+        }
+
+        public bool isPlaying { get { return playing || voices.Count > 0; } }
+
+        /// <summary>The one-shot clips sounding now.</summary>
+        public IEnumerable<AudioClip> oneShots { get { foreach (Voice v in voices) yield return v.clip; } }
+
+        /// <summary>Plays the clip from the current time.</summary>
+        public void Play() { playing = clip != null; paused = false; }
+        public void Stop() { playing = paused = false; mTime = 0; voices.Clear(); }
+        public void Pause() { paused = playing; playing = false; }
+        public void UnPause() { if (paused) playing = true; paused = false; }
+        public void PlayOneShot(AudioClip oneShot) { if (oneShot != null) voices.Add(new Voice { clip = oneShot }); }
+
+        internal void Advance(float deltaTime)
+        {
+            if (playing)
+            {
+                mTime += deltaTime * pitch;
+                if (mTime >= clip.length)
+                {
+                    if (loop && clip.length > 0) mTime %= clip.length;
+                    else Stop();
+                }
+            }
+            foreach (Voice v in voices) v.time += deltaTime;
+            voices.RemoveAll(v => v.time >= v.clip.length);
+        }
+
+        /// <summary>Adds the samples this source outputs in the last buffer.Length frames before now.</summary>
+        internal void Mix(float[] buffer, int channel)
+        {
+            if (mute || !isActiveAndEnabled) return;
+            if (playing) MixClip(buffer, channel, clip, mTime);
+            foreach (Voice v in voices) MixClip(buffer, channel, v.clip, v.time);
+        }
+
+        void MixClip(float[] buffer, int channel, AudioClip c, float at)
+        {
+            int end = (int)(at * c.frequency);
+            for (int i = 0; i < buffer.Length; i++)
+                buffer[i] += volume * c.Sample(end - buffer.Length + i, channel);
+        }
+    }
+
+    public enum FFTWindow { Rectangular, BlackmanHarris }
+
+    public enum AudioType { UNKNOWN, WAV }
+
+    public class AudioListener : Behaviour
+    {
+        /// <summary>
+        /// Magnitudes of numSamples bands from 0 to half the sample rate, from the samples that the
+        /// playing, unmuted sources output now on that channel (numSamples a power of two).
+        /// </summary>
+        public static float[] GetSpectrumData(int numSamples, int channel, FFTWindow window)
+        {
+            int n = numSamples * 2;
+            float[] mix = new float[n];
+            foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource))) source.Mix(mix, channel);
+            Complex[] fft = new Complex[n];
+            for (int i = 0; i < n; i++)
+                fft[i].X = mix[i] * (window == FFTWindow.BlackmanHarris ? (float)FastFourierTransform.BlackmanHarrisWindow(i, n) : 1f);
+            FastFourierTransform.FFT(true, (int)Math.Log(n, 2), fft);
+            float[] spectrum = new float[numSamples];
+            for (int i = 0; i < numSamples; i++)
+                spectrum[i] = (float)Math.Sqrt(fft[i].X * fft[i].X + fft[i].Y * fft[i].Y);
+            return spectrum;
+        }
+    }
+
+    /// <summary>A device that records silence; the clip's filled length is the time since Start.</summary>
+    public static class Microphone
+    {
+        static AudioClip recording;
+        static float started;
+
+        public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
+        {
+            started = Time.time;
+            recording = AudioClip.Create("Microphone", lengthSec * frequency, 1, frequency, false);
+            return recording;
+        }
+
+        public static void End(string deviceName) { recording = null; }
+
+        public static bool IsRecording(string deviceName) { return recording != null; }
+
+        public static int GetPosition(string deviceName)
+        {
+            return recording == null ? 0 : Math.Min(recording.samples, (int)((Time.time - started) * recording.frequency));
+        }
+    }
+}
+
+namespace UnityEngine.Audio
+{
+    public class AudioMixer : Object
+    {
+        readonly Dictionary<string, float> values = new Dictionary<string, float>();
+
+        public bool SetFloat(string name, float value) { values[name] = value; return true; }
+        public bool GetFloat(string name, out float value) { return values.TryGetValue(name, out value); }
+    }
+
+    public class AudioMixerGroup : Object
+    {
+        public AudioMixer audioMixer;
+    }
+}
