@@ -16,11 +16,11 @@ public class ScrButton : MonoBehaviour
     {
         // Player reads the pad's volume and pitch from PlayerPrefs; with none saved the pad is
         // heard at full volume and normal pitch.
-        if (!PlayerPrefs.HasKey("Volume_" + name))
+        if (!isMicBtn && !PlayerPrefs.HasKey("Volume_" + name))
         {
             PlayerPrefs.SetFloat("Volume_" + name, 1f);
         }
-        if (!PlayerPrefs.HasKey("Pitch_" + name))
+        if (!isMicBtn && !PlayerPrefs.HasKey("Pitch_" + name))
         {
             PlayerPrefs.SetFloat("Pitch_" + name, 1f);
         }

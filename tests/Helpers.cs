@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +19,23 @@ public abstract class SceneTest
         Shop.isInitialized = false;
         LaunchScreenControl.ActivatePurchaseLaunch = false;
     }
+
+    /// <summary>Loads the start's scene and runs its first frame, as the start does.</summary>
+    protected static void StartScene()
+    {
+        Engine.Load(Scene.Build);
+        Engine.Frame(Commands.FrameTime);
+    }
+
+    /// <summary>Runs typed commands, one a line, and returns what they print.</summary>
+    protected static string Do(params string[] commands)
+    {
+        StringWriter output = new StringWriter();
+        foreach (string command in commands) Commands.Execute(command, output);
+        return output.ToString();
+    }
+
+    protected static GameObject Find(string name) { return GameObject.Find(name); }
 
     protected static Texture Tex(string name) { return new Texture2D(1, 1) { name = name }; }
 

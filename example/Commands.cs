@@ -1,0 +1,90 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The typed commands: press, release, click, drag NAME over|out, key KEY down|up, tilt X Y Z,
+/// wait SECONDS, show NAME, prefs, quit. NAME is an object's name or path.
+/// </summary>
+public static class Commands
+{
+    public const float FrameTime = 1f / 60f;
+
+    /// <summary>Runs one command and then a frame; false on quit.</summary>
+    public static bool Execute(string line, TextWriter output)
+    {
+        string[] words = line.Trim().Split(' ');
+        string command = words[0], rest = line.Trim().Substring(command.Length).Trim();
+        if (command == "quit") return false;
+        if (command == "") return true;
+        switch (command)
+        {
+            case "press": case "release": case "click": case "drag":
+                string name = command == "drag" ? rest.Substring(0, Math.Max(0, rest.LastIndexOf(' '))) : rest;
+                GameObject go = GameObject.Find(name);
+                if (go == null) { output.WriteLine("No object named " + name); return true; }
+                if (command == "drag") Send(go, words[words.Length - 1] == "over" ? "OnDragOver" : "OnDragOut", null);
+                if (command != "release" && command != "drag") Send(go, "OnPress", true);
+                if (command != "press" && command != "drag") Send(go, "OnPress", false);
+                if (command == "click") Send(go, "OnClick", null);
+                break;
+            case "key":
+                KeyCode key;
+                if (words.Length < 3 || !Enum.TryParse(words[1], true, out key)) { output.WriteLine("No key " + rest); return true; }
+                Input.SetKey(key, words[2] == "down");
+                break;
+            case "tilt":
+                float[] a = words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
+                Input.acceleration = new Vector3(a[0], a[1], a[2]);
+                break;
+            case "wait":
+                Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture));
+                break;
+            case "show":
+                GameObject shown = GameObject.Find(rest);
+                if (shown == null) output.WriteLine("No object named " + rest);
+                else Show(shown, "", output);
+                break;
+            case "prefs":
+                foreach (var kv in PlayerPrefs.All) output.WriteLine(kv.Key + " = " + Convert.ToString(kv.Value, CultureInfo.InvariantCulture));
+                break;
+            default:
+                output.WriteLine("Unknown command: " + command);
+                return true;
+        }
+        Engine.Frame(FrameTime);
+        return true;
+    }
+
+    static void Send(GameObject go, string message, object value)
+    {
+        go.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
+    }
+
+    static string F(float f) { return f.ToString("0.###", CultureInfo.InvariantCulture); }
+
+    /// <summary>The object's active flag, its widgets and audio, then its children, indented.</summary>
+    public static void Show(GameObject go, string indent, TextWriter output)
+    {
+        output.WriteLine(indent + go.name + " active=" + go.activeSelf);
+        UIWidget w = go.GetComponent<UIWidget>();
+        if (w != null)
+        {
+            string line = w.GetType().Name + " alpha=" + F(w.alpha) + " color=" + w.color;
+            if (w is UITexture) line += " texture=" + ((UITexture)w).mainTexture;
+            if (w is UISprite) line += " sprite=" + ((UISprite)w).spriteName + " fill=" + F(((UISprite)w).fillAmount);
+            if (w is UILabel) line += " text=\"" + ((UILabel)w).text + "\"";
+            output.WriteLine(indent + "  " + line);
+        }
+        UIPanel panel = go.GetComponent<UIPanel>();
+        if (panel != null) output.WriteLine(indent + "  UIPanel alpha=" + F(panel.alpha));
+        AudioSource s = go.GetComponent<AudioSource>();
+        if (s != null)
+            output.WriteLine(indent + "  AudioSource clip=" + (s.clip != null ? s.clip.name + " length=" + F(s.clip.length) : "none") +
+                             " time=" + F(s.time) + " isPlaying=" + s.isPlaying + " volume=" + F(s.volume) + " pitch=" + F(s.pitch) +
+                             " mute=" + s.mute + " group=" + s.outputAudioMixerGroup + " oneShots=" + string.Join(",", s.oneShots));
+        foreach (Transform child in go.transform) Show(child.gameObject, indent + "  ", output);
+    }
+}
