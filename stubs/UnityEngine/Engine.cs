@@ -138,7 +138,7 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             foreach (MonoBehaviour b in Running())
-                if (!b.started) { b.started = true; Call(b, "Start", null); }
+                if (!b.started && b.isActiveAndEnabled) { b.started = true; Call(b, "Start", null); }
             Each("FixedUpdate");
             Each("Update");
             foreach (Coroutine c in coroutines.ToArray())

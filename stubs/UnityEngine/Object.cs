@@ -118,7 +118,7 @@ namespace UnityEngine
                 foreach (object item in list) result.Add(Copy(item, map));
                 return result;
             }
-            if ((value.GetType().Attributes & TypeAttributes.Serializable) == 0) return value;
+            if (!value.GetType().IsDefined(typeof(SerializableAttribute), false)) return value;
             object clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
             foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 if (Serialized(f)) f.SetValue(clone, Copy(f.GetValue(value), map));
@@ -128,7 +128,7 @@ namespace UnityEngine
         /// <summary>As in the engine, public fields and [SerializeField] ones are copied.</summary>
         static bool Serialized(FieldInfo f)
         {
-            return (f.Attributes & FieldAttributes.NotSerialized) == 0 && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+            return !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
         }
     }
 
