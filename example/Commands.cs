@@ -77,7 +77,10 @@ public static class Commands
             if (w is UISprite) line += " sprite=" + ((UISprite)w).spriteName + " fill=" + F(((UISprite)w).fillAmount);
             if (w is UILabel) line += " text=\"" + ((UILabel)w).text + "\"";
             output.WriteLine(indent + "  " + line);
+            if (w.leftAnchor.absolute != 0 || w.rightAnchor.absolute != 0 || w.topAnchor.absolute != 0)
+                output.WriteLine(indent + "  anchors left=" + w.leftAnchor.absolute + " right=" + w.rightAnchor.absolute + " top=" + w.topAnchor.absolute);
         }
+        if (go.GetComponent<TweenPosition>() != null) output.WriteLine(indent + "  TweenPosition position=" + go.transform.localPosition);
         UIPanel panel = go.GetComponent<UIPanel>();
         if (panel != null) output.WriteLine(indent + "  UIPanel alpha=" + F(panel.alpha));
         AudioSource s = go.GetComponent<AudioSource>();
