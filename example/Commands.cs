@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// The typed commands: press, release, click, drag NAME over|out, key KEY down|up, tilt X Y Z,
-/// wait SECONDS, show NAME, prefs, quit. NAME is an object's name or path.
+/// wait SECONDS, show NAME, prefs, quit. NAME is an object's name or path, "#K" after it the K-th match.
 /// </summary>
 public static class Commands
 {
@@ -23,7 +23,7 @@ public static class Commands
         {
             case "press": case "release": case "click": case "drag":
                 string name = command == "drag" ? rest.Substring(0, Math.Max(0, rest.LastIndexOf(' '))) : rest;
-                GameObject go = GameObject.Find(name);
+                GameObject go = Find(name);
                 if (go == null) { output.WriteLine("No object named " + name); return true; }
                 if (command == "drag") Send(go, words[words.Length - 1] == "over" ? "OnDragOver" : "OnDragOut", null);
                 if (command != "release" && command != "drag") Send(go, "OnPress", true);
@@ -43,7 +43,7 @@ public static class Commands
                 Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture));
                 break;
             case "show":
-                GameObject shown = GameObject.Find(rest);
+                GameObject shown = Find(rest);
                 if (shown == null) output.WriteLine("No object named " + rest);
                 else Show(shown, "", output);
                 break;
@@ -56,6 +56,22 @@ public static class Commands
         }
         Engine.Frame(FrameTime);
         return true;
+    }
+
+    /// <summary>GameObject.Find, or with "#K" after the name the K-th object (from 1) that the name or path matches.</summary>
+    static GameObject Find(string name)
+    {
+        int hash = name.LastIndexOf('#'), k;
+        if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out k)) return GameObject.Find(name);
+        string[] path = name.Substring(0, hash).Split('/');
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+        {
+            Transform p = t;
+            int i = path.Length - 1;
+            while (i >= 0 && p != null && p.name == path[i]) { p = p.parent; i--; }
+            if (i < 0 && --k == 0) return t.gameObject;
+        }
+        return null;
     }
 
     static void Send(GameObject go, string message, object value)
@@ -78,6 +94,8 @@ public static class Commands
             if (w is UILabel) line += " text=\"" + ((UILabel)w).text + "\"";
             output.WriteLine(indent + "  " + line);
         }
+        UIProgressBar bar = go.GetComponent<UIProgressBar>();
+        if (bar != null) output.WriteLine(indent + "  " + bar.GetType().Name + " value=" + F(bar.value));
         UIPanel panel = go.GetComponent<UIPanel>();
         if (panel != null) output.WriteLine(indent + "  UIPanel alpha=" + F(panel.alpha));
         AudioSource s = go.GetComponent<AudioSource>();

@@ -246,6 +246,7 @@ public static class Scene
         recPanel.DirLabel = Obj("DirLabel", recPanel.gameObject, typeof(UILabel));
         recPanel.Prefab_element = recPanel.Pregab_element_new = Row(ui, "RecRow", typeof(RecElement_Scr), true);
         Button("RecListButton", recPanel, "InitSpisok");
+        Button("RecClearButton", recPanel, "ClearSpisok");
 
         // Song list, with its row template (Play, Label, Slider).
         OwnSpisokCreate songs = Obj("SongList", null, typeof(UIGrid), typeof(OwnSpisokCreate)).GetComponent<OwnSpisokCreate>();

@@ -122,6 +122,7 @@ namespace UnityEngine
             object clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
             foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 if (Serialized(f)) f.SetValue(clone, Copy(f.GetValue(value), map));
+                else if (!f.FieldType.IsValueType) f.SetValue(clone, null); // not serialized (an event delegate's callback): the copy has none
             return clone;
         }
 
