@@ -136,6 +136,8 @@ public class MediaTests : SceneTest, IDisposable
         Slider(rows[1]).value = 0.5f;
         Do("wait 0.1");
         Assert.Equal(3f, two.time, 3);
+        Do("click SongRow(Clone)/Play#2");
+        Assert.InRange(two.time, 3f, 3.05f);
     }
 
     [Fact]

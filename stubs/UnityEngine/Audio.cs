@@ -68,7 +68,8 @@ namespace UnityEngine
 
         /// <summary>Plays the clip from the current time.</summary>
         public void Play() { playing = clip != null; paused = false; }
-        public void Stop() { playing = paused = false; mTime = 0; voices.Clear(); }
+        /// <summary>Rewinds what played; a stopped source keeps the time it was given.</summary>
+        public void Stop() { if (playing || paused) mTime = 0; playing = paused = false; voices.Clear(); }
         public void Pause() { paused = playing; playing = false; }
         public void UnPause() { if (paused) playing = true; paused = false; }
         public void PlayOneShot(AudioClip oneShot) { if (oneShot != null) voices.Add(new Voice { clip = oneShot }); }
