@@ -65,7 +65,7 @@ public static class Commands
 
     static string F(float f) { return f.ToString("0.###", CultureInfo.InvariantCulture); }
 
-    /// <summary>The object's active flag, its widgets and audio, then its children, indented.</summary>
+    /// <summary>The object's active flag, its widgets, audio, camera, tween and mixer, then its children, indented.</summary>
     public static void Show(GameObject go, string indent, TextWriter output)
     {
         output.WriteLine(indent + go.name + " active=" + go.activeSelf);
@@ -85,6 +85,15 @@ public static class Commands
             output.WriteLine(indent + "  AudioSource clip=" + (s.clip != null ? s.clip.name + " length=" + F(s.clip.length) : "none") +
                              " time=" + F(s.time) + " isPlaying=" + s.isPlaying + " volume=" + F(s.volume) + " pitch=" + F(s.pitch) +
                              " mute=" + s.mute + " group=" + s.outputAudioMixerGroup + " oneShots=" + string.Join(",", s.oneShots));
+        Camera cam = go.GetComponent<Camera>();
+        if (cam != null)
+            output.WriteLine(indent + "  Camera rect=(" + F(cam.rect.x) + ", " + F(cam.rect.y) + ", " + F(cam.rect.width) + ", " +
+                             F(cam.rect.height) + ") orthographicSize=" + F(cam.orthographicSize));
+        TweenPosition tween = go.GetComponent<TweenPosition>();
+        if (tween != null) output.WriteLine(indent + "  TweenPosition from=" + tween.from + " to=" + tween.to + " at=" + go.transform.localPosition);
+        Mixer mixer = go.GetComponent<Mixer>();
+        float level;
+        if (mixer != null && mixer.main.audioMixer.GetFloat("Level", out level)) output.WriteLine(indent + "  Mixer gyro=" + mixer.gyro + " Level=" + F(level));
         foreach (Transform child in go.transform) Show(child.gameObject, indent + "  ", output);
     }
 }
