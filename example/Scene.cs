@@ -41,9 +41,14 @@ public static class Scene
         return button;
     }
 
+    static UserInterfaceTemplate ui;
+
+    /// <summary>A button made with the widget factory, wired to the target's method.</summary>
     static GameObject Button(string name, MonoBehaviour target, string method)
     {
-        return Wire(Obj(name, null, typeof(UITexture)), target, method);
+        GameObject button = Obj(name, null, typeof(UITexture));
+        ui.AddButton(button);
+        return Wire(button, target, method);
     }
 
     static AudioMixerGroup Group(string name, AudioMixer mixer) { return new AudioMixerGroup { name = name, audioMixer = mixer }; }
@@ -65,7 +70,7 @@ public static class Scene
         }
         mixer.main = Group("main", new AudioMixer { name = "main" });
         GameObject root = Obj("UI Root", null, typeof(UIRoot), typeof(UIAtlas), typeof(UserInterfaceTemplate));
-        UserInterfaceTemplate ui = root.GetComponent<UserInterfaceTemplate>();
+        ui = root.GetComponent<UserInterfaceTemplate>();
         ui._Atlas = root.GetComponent<UIAtlas>();
         foreach (string s in new[] { "slider", "thumb", "play", "delete" })
             ui._Atlas.spriteList.Add(new UISpriteData { name = s, width = 40, height = 40 });

@@ -17,11 +17,11 @@ public class WidgetTests : SceneTest
     }
 
     [Fact]
-    public void ARowsPlayButtonReportsItsClick()
+    public void AFactoryButtonReportsItsClick()
     {
         StartScene();
-        Do("click SongsButton", "click SongList/SongRow(Clone)/Play");
-        Assert.Equal("Play pressed", Debug.history[Debug.history.IndexOf("Event: Play") + 1]);
+        Do("click SongsButton");
+        Assert.Equal("SongsButton pressed", Debug.history[Debug.history.IndexOf("Event: SongsButton") + 1]);
     }
 
     [Fact]
