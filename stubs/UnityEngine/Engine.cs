@@ -48,15 +48,15 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>Every object in the scene, depth first, optionally only the active ones.</summary>
-        internal static IEnumerable<GameObject> SceneObjects(bool activeOnly)
+        /// <summary>Every active object in the scene, depth first.</summary>
+        internal static IEnumerable<GameObject> SceneObjects()
         {
             Stack<Transform> stack = new Stack<Transform>();
             for (int i = roots.Count - 1; i >= 0; i--) stack.Push(roots[i]);
             while (stack.Count > 0)
             {
                 Transform t = stack.Pop();
-                if (activeOnly && !t.gameObject.activeSelf) continue;
+                if (!t.gameObject.activeSelf) continue;
                 yield return t.gameObject;
                 for (int i = t.children.Count - 1; i >= 0; i--) stack.Push(t.children[i]);
             }
@@ -117,7 +117,7 @@ namespace UnityEngine
         static List<MonoBehaviour> Running()
         {
             List<MonoBehaviour> list = new List<MonoBehaviour>();
-            foreach (GameObject go in SceneObjects(true))
+            foreach (GameObject go in SceneObjects())
                 foreach (Component c in go.components)
                 {
                     MonoBehaviour b = c as MonoBehaviour;
@@ -153,7 +153,7 @@ namespace UnityEngine
                     invokes.Remove(i);
                     if (i.target != null) Call(i.target, i.method, null);
                 }
-            foreach (GameObject go in SceneObjects(true))
+            foreach (GameObject go in SceneObjects())
                 foreach (Component c in go.components)
                     if (c is AudioSource) ((AudioSource)c).Advance(deltaTime);
             Each("LateUpdate");

@@ -79,7 +79,7 @@ namespace UnityEngine
         public static GameObject Find(string name)
         {
             string[] path = name.TrimStart('/').Split('/');
-            foreach (GameObject go in Engine.SceneObjects(true))
+            foreach (GameObject go in Engine.SceneObjects())
             {
                 Transform t = go.transform;
                 int i = path.Length - 1;
@@ -92,7 +92,7 @@ namespace UnityEngine
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             List<GameObject> found = new List<GameObject>();
-            foreach (GameObject go in Engine.SceneObjects(true))
+            foreach (GameObject go in Engine.SceneObjects())
                 if (go.tag == tag) found.Add(go);
             return found.ToArray();
         }

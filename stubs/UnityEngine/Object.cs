@@ -35,7 +35,7 @@ namespace UnityEngine
         public static Object[] FindObjectsOfType(Type type)
         {
             List<Component> found = new List<Component>();
-            foreach (GameObject go in Engine.SceneObjects(true))
+            foreach (GameObject go in Engine.SceneObjects())
                 foreach (Component c in go.components)
                     if (type.IsInstanceOfType(c)) found.Add(c);
             Array result = Array.CreateInstance(type, found.Count);
