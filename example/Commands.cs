@@ -63,15 +63,7 @@ public static class Commands
     {
         int hash = name.LastIndexOf('#'), k;
         if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out k)) return GameObject.Find(name);
-        string[] path = name.Substring(0, hash).Split('/');
-        foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
-        {
-            Transform p = t;
-            int i = path.Length - 1;
-            while (i >= 0 && p != null && p.name == path[i]) { p = p.parent; i--; }
-            if (i < 0 && --k == 0) return t.gameObject;
-        }
-        return null;
+        return k > 0 ? Engine.Find(name.Substring(0, hash)).Skip(k - 1).FirstOrDefault() : null;
     }
 
     static void Send(GameObject go, string message, object value)

@@ -78,14 +78,7 @@ namespace UnityEngine
         /// <summary>An active object by name, or by a path of names such as "Shop/wifi".</summary>
         public static GameObject Find(string name)
         {
-            string[] path = name.TrimStart('/').Split('/');
-            foreach (GameObject go in Engine.SceneObjects())
-            {
-                Transform t = go.transform;
-                int i = path.Length - 1;
-                while (i >= 0 && t != null && t.name == path[i]) { t = t.parent; i--; }
-                if (i < 0 && (!name.StartsWith("/") || t == null)) return go;
-            }
+            foreach (GameObject go in Engine.Find(name)) return go;
             return null;
         }
 
