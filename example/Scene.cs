@@ -152,8 +152,9 @@ public static class Scene
         GameObject filter = Obj("Filter", fxb.fxall, typeof(UITexture), typeof(FXSwitcher_Biquad));
         GameObject flanger = Obj("Flanger", fxb.fxall, typeof(UITexture), typeof(FXSwitcher_FX));
         GameObject sefx = Obj("SEFX", null, typeof(UITexture), typeof(SEFX_SCR));
-        Obj("LoopScreen", null, typeof(UIWidget), typeof(LoopScreen)).GetComponent<LoopScreen>().fxbtns = new[] { delay, flanger, filter };
-        GameObject.Find("LoopScreen").GetComponent<LoopScreen>().mic = mic;
+        LoopScreen loopScreen = Obj("LoopScreen", null, typeof(UIWidget), typeof(LoopScreen)).GetComponent<LoopScreen>();
+        loopScreen.fxbtns = new[] { delay, flanger, filter };
+        loopScreen.mic = mic;
 
         // Piano: 12Keys > keys > key1..key12 > 12Keys_key_collider1, hardware keys bound, and its set changer.
         GameObject piano = Obj("12Keys", null, typeof(AudioSource), typeof(A12KeysScr));
