@@ -18,12 +18,12 @@ public class MediaTests : SceneTest, IDisposable
     }
 
     /// <summary>Saved entry i: a mono PCM WAV of a sine at hz (0: silence) in the folder, unless missing.</summary>
-    static string Wav(int i, float seconds, float hz, bool missing = false)
+    static string Wav(int i, float seconds, float hz, bool missing = false, int rate = 44100)
     {
         string name = "mt5_" + i + ".wav", path = Path.Combine(Folder(), name);
         if (!missing)
-            using (WaveFileWriter w = new WaveFileWriter(path, new WaveFormat(44100, 16, 1)))
-                for (int s = 0; s < seconds * 44100; s++) w.WriteSample(0.5f * (float)Math.Sin(2 * Math.PI * hz * s / 44100));
+            using (WaveFileWriter w = new WaveFileWriter(path, new WaveFormat(rate, 16, 1)))
+                for (int s = 0; s < seconds * rate; s++) w.WriteSample(0.5f * (float)Math.Sin(2 * Math.PI * hz * s / rate));
         PlayerPrefs.SetString("SavedSampleName_" + i, name);
         PlayerPrefs.SetString("SavedSamplePath_" + i, path);
         return path;
@@ -81,9 +81,9 @@ public class MediaTests : SceneTest, IDisposable
         Do("click RecRow(Clone)/Play#2", "wait 0.1");
         Assert.False(source.isPlaying);
         Assert.Equal("row play", Button(rows[1]));
-        Slider(rows[1]).value = 0.5f;
-        Do("wait 0.1");
-        Assert.Equal(1.5f, source.time, 2);
+        Do("slide RecRow(Clone)/Slider#2 0.5", "click RecRow(Clone)/Play#2");
+        Assert.InRange(source.time, 1.5f, 1.52f);
+        Do("click RecRow(Clone)/Play#2");
 
         Do("click RecRow(Clone)/Play#1", "wait 0.5");
         Assert.Null(rows[0].GetComponent<AudioSource>().clip);
@@ -141,19 +141,37 @@ public class MediaTests : SceneTest, IDisposable
     }
 
     [Fact]
-    public void TheVisualizerLightsTheRowOfAPlayingToneAndStaysDarkInSilence()
+    public void ASongThatPlayedToItsEndPlaysAgainFromTheStart()
+    {
+        StartScene();
+        Do("click SongsButton", "click SongRow(Clone)/Play#3", "wait 6");
+        GameObject row = Rows("SongList")[2];
+        AudioSource song = row.GetComponent<AudioSource>();
+        Assert.False(song.isPlaying);
+        Assert.Equal(0f, Slider(row).value);
+        Do("click SongRow(Clone)/Play#3", "wait 1");
+        Assert.True(song.isPlaying);
+        Assert.InRange(song.time, 1f, 1.05f);
+    }
+
+    [Fact]
+    public void TheVisualizerLightsTheRowOfAPlayingToneAtAnySampleRateAndStaysDarkInSilence()
     {
         Wav(0, 3, 0);
-        Wav(1, 3, 5600);
+        Wav(1, 3, 4000);
+        Wav(2, 3, 4000, rate: 22050);
         StartScene();
         UISprite[] bars = Rows("Visualizer_BG").Select(r => r.GetComponent<UISprite>()).ToArray();
         Assert.Equal(10, bars.Length);
-        Do("click RecListButton", "click RecRow(Clone)/Play#2", "wait 1");
-        Assert.True(Rows("RecAnchor")[1].GetComponent<AudioSource>().isPlaying);
+        Do("click RecListButton", "click RecRow(Clone)/Play#3", "wait 1");
+        Assert.True(Rows("RecAnchor")[2].GetComponent<AudioSource>().isPlaying);
         Assert.All(bars, b => Assert.Equal(0f, b.alpha));
-        // 5600 Hz is band 32.5 of 128 up to 22050 Hz: row 3 holds bands 28 to 37.
-        Do("click RecRow(Clone)/Play#1", "wait 1");
-        Assert.Equal(1f, bars[3].alpha);
-        Assert.All(bars.Where((b, i) => i != 3), b => Assert.InRange(b.alpha, 0f, 0.01f));
+        // 4000 Hz is band 23 of 128 up to 22050 Hz, half the output rate: row 2 holds bands 19 to 27.
+        foreach (string play in new[] { "click RecRow(Clone)/Play#1", "click RecRow(Clone)/Play#2" })
+        {
+            Do(play, "wait 1");
+            Assert.Equal(1f, bars[2].alpha);
+            Assert.All(bars.Where((b, i) => i != 2), b => Assert.InRange(b.alpha, 0f, 0.01f));
+        }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (not the engine): clips with samples, sources whose time advances
-// with the frames, the listener's spectrum of what plays now, mixers that store their values, and
-// a microphone that records silence. No sound is output.
+// with the frames, the listener's mix of what plays now (handed to its scripts each frame) and its
+// spectrum, mixers that store their values, and a microphone that records silence. No sound is output.
 using System;
 using System.Collections.Generic;
 using NAudio.Dsp;
@@ -66,8 +66,8 @@ namespace UnityEngine
         /// <summary>The one-shot clips sounding now.</summary>
         public IEnumerable<AudioClip> oneShots { get { foreach (Voice v in voices) yield return v.clip; } }
 
-        /// <summary>Plays the clip from the current time.</summary>
-        public void Play() { playing = clip != null; paused = false; }
+        /// <summary>Plays the clip from the current time, or from the start when it is at its end.</summary>
+        public void Play() { if (clip != null && mTime >= clip.length) mTime = 0; playing = clip != null; paused = false; }
         /// <summary>Rewinds what played; a stopped source keeps the time it was given.</summary>
         public void Stop() { if (playing || paused) mTime = 0; playing = paused = false; voices.Clear(); }
         public void Pause() { paused = playing; playing = false; }
@@ -82,26 +82,36 @@ namespace UnityEngine
                 if (mTime >= clip.length)
                 {
                     if (loop && clip.length > 0) mTime %= clip.length;
-                    else Stop();
+                    else { mTime = clip.length; playing = false; }
                 }
             }
             foreach (Voice v in voices) v.time += deltaTime;
             voices.RemoveAll(v => v.time >= v.clip.length);
         }
 
-        /// <summary>Adds the samples this source outputs in the last buffer.Length frames before now.</summary>
-        internal void Mix(float[] buffer, int channel)
+        /// <summary>Adds what this source outputs in the last frames before now, at the output rate, channels interleaved.</summary>
+        internal void Mix(float[] buffer, int channels)
         {
             if (mute || !isActiveAndEnabled) return;
-            if (playing) MixClip(buffer, channel, clip, mTime);
-            foreach (Voice v in voices) MixClip(buffer, channel, v.clip, v.time);
+            if (playing) MixClip(buffer, channels, clip, mTime, pitch);
+            foreach (Voice v in voices) MixClip(buffer, channels, v.clip, v.time, 1f);
         }
 
-        void MixClip(float[] buffer, int channel, AudioClip c, float at)
+        /// <summary>
+        /// Each output frame reads the clip at its own frequency, going back from its time at the
+        /// given rate, between two of its samples linearly.
+        /// </summary>
+        void MixClip(float[] buffer, int channels, AudioClip c, float at, float rate)
         {
-            int end = (int)(at * c.frequency);
-            for (int i = 0; i < buffer.Length; i++)
-                buffer[i] += volume * c.Sample(end - buffer.Length + i, channel);
+            int frames = buffer.Length / channels;
+            for (int i = 0; i < frames; i++)
+            {
+                double position = (at - (double)(frames - i) * rate / AudioSettings.outputSampleRate) * c.frequency;
+                int frame = (int)Math.Floor(position);
+                float part = (float)(position - frame);
+                for (int channel = 0; channel < channels; channel++)
+                    buffer[i * channels + channel] += volume * ((1 - part) * c.Sample(frame, channel) + part * c.Sample(frame + 1, channel));
+            }
         }
     }
 
@@ -109,20 +119,32 @@ namespace UnityEngine
 
     public enum AudioType { UNKNOWN, WAV }
 
+    public static class AudioSettings
+    {
+        public static int outputSampleRate { get { return 44100; } }
+    }
+
     public class AudioListener : Behaviour
     {
+        /// <summary>The last frames of the mix before now, stereo interleaved: the playing, unmuted sources at the output rate.</summary>
+        internal static float[] Output(int frames)
+        {
+            float[] mix = new float[frames * 2];
+            foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource))) source.Mix(mix, 2);
+            return mix;
+        }
+
         /// <summary>
-        /// Magnitudes of numSamples bands from 0 to half the sample rate, from the samples that the
-        /// playing, unmuted sources output now on that channel (numSamples a power of two).
+        /// Magnitudes of numSamples bands from 0 to half the output rate, from the mix that the
+        /// listener outputs now on that channel (numSamples a power of two).
         /// </summary>
         public static float[] GetSpectrumData(int numSamples, int channel, FFTWindow window)
         {
             int n = numSamples * 2;
-            float[] mix = new float[n];
-            foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource))) source.Mix(mix, channel);
+            float[] mix = Output(n);
             Complex[] fft = new Complex[n];
             for (int i = 0; i < n; i++)
-                fft[i].X = mix[i] * (window == FFTWindow.BlackmanHarris ? (float)FastFourierTransform.BlackmanHarrisWindow(i, n) : 1f);
+                fft[i].X = mix[i * 2 + channel] * (window == FFTWindow.BlackmanHarris ? (float)FastFourierTransform.BlackmanHarrisWindow(i, n) : 1f);
             FastFourierTransform.FFT(true, (int)Math.Log(n, 2), fft);
             float[] spectrum = new float[numSamples];
             for (int i = 0; i < numSamples; i++)
@@ -145,8 +167,6 @@ namespace UnityEngine
         }
 
         public static void End(string deviceName) { recording = null; }
-
-        public static bool IsRecording(string deviceName) { return recording != null; }
 
         public static int GetPosition(string deviceName)
         {
