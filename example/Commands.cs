@@ -5,8 +5,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The typed commands: press, release, click, drag NAME over|out, key KEY down|up, tilt X Y Z,
-/// wait SECONDS, show NAME, prefs, quit. NAME is an object's name or path, "#K" after it the K-th match.
+/// The typed commands: press, release, click, drag NAME over|out, slide NAME VALUE, key KEY down|up,
+/// tilt X Y Z, wait SECONDS, show NAME, prefs, quit. NAME is an object's name or path, "#K" after it the K-th match.
 /// </summary>
 public static class Commands
 {
@@ -21,10 +21,18 @@ public static class Commands
         if (command == "") return true;
         switch (command)
         {
-            case "press": case "release": case "click": case "drag":
-                string name = command == "drag" ? rest.Substring(0, Math.Max(0, rest.LastIndexOf(' '))) : rest;
+            case "press": case "release": case "click": case "drag": case "slide":
+                string name = command == "drag" || command == "slide" ? rest.Substring(0, Math.Max(0, rest.LastIndexOf(' '))) : rest;
                 GameObject go = Find(name);
                 if (go == null) { output.WriteLine("No object named " + name); return true; }
+                if (command == "slide")
+                {
+                    // Dragging the thumb sets the slider's value, which runs its onChange.
+                    UISlider slider = go.GetComponent<UISlider>();
+                    if (slider == null) { output.WriteLine(name + " has no slider"); return true; }
+                    slider.value = float.Parse(words[words.Length - 1], CultureInfo.InvariantCulture);
+                    break;
+                }
                 if (command == "drag") Send(go, words[words.Length - 1] == "over" ? "OnDragOver" : "OnDragOut", null);
                 if (command != "release" && command != "drag") Send(go, "OnPress", true);
                 if (command != "press" && command != "drag") Send(go, "OnPress", false);
