@@ -159,7 +159,7 @@ public static class Scene
         // Piano: 12Keys > keys > key1..key12 > 12Keys_key_collider1, hardware keys bound, and its set changer.
         GameObject piano = Obj("12Keys", null, typeof(AudioSource), typeof(A12KeysScr));
         GameObject keys = Obj("keys", piano);
-        string bound = "ZSXDCVGBHNJM";
+        string bound = "ZSXDCVTBYNJM";
         for (int i = 0; i < 12; i++)
         {
             GameObject key = Obj("key" + (i + 1), keys, typeof(UITexture), typeof(A12KeysKeyScr), typeof(A12KeysKeyboard));
@@ -263,7 +263,7 @@ public static class Scene
 
         // Shop: four product buttons with price widgets, locks, the wifi panel; it slides in.
         Shop shop = Obj("Shop", null, typeof(UIWidget), typeof(TweenPosition), typeof(tweenfrom), typeof(Shop)).GetComponent<Shop>();
-        shop.transform.localPosition = new Vector3(0, -800, 0);
+        shop.transform.localPosition = shop.GetComponent<TweenPosition>().from = new Vector3(0, -800, 0);
         shop.btns = new[] { "BuyWaves", "BuyLoops", "BuyNoADS", "BuyFullPack" }.Select(b =>
         {
             GameObject button = Wire(Obj(b, shop.gameObject, typeof(UITexture), typeof(BoxCollider)), shop, b);

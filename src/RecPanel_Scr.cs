@@ -100,7 +100,7 @@ public class RecPanel_Scr : MonoBehaviour
 	
 	public		void	ClearSpisok()
 	{
-		if(transform.childCount != 0)
+		if(transform.GetChild(0).transform.childCount != 0)
 		{
 				foreach (Transform child in Anchor.transform)
 				{

@@ -189,8 +189,9 @@ public class PlayTests : SceneTest
         Source("FX2").mute = true;
         Do("key G down");
         Assert.True(Source("A").mute && Source("Mic").mute);
-        Do("key H down");
+        Do("key H down", "wait 0.1");
         Assert.False(Source("A").mute);
+        Assert.Empty(Source("12Keys").oneShots);
         Assert.True(Source("FX2").mute);
         bool mutedDuringAd = false;
         System.Action seen = () => mutedDuringAd = Source("A").mute;

@@ -110,7 +110,7 @@ public class WidgetTests : SceneTest
     {
         StartScene();
         Find("Shop").transform.localPosition = new Vector3(0, -500, 0);
-        Assert.Contains("TweenPosition from=(0, 0, 0)", Do("show Shop"));
+        Assert.Contains("TweenPosition from=(0, -800, 0)", Do("show Shop"));
         Assert.Contains("TweenPosition from=(0, -500, 0)", Do("wait 0.1", "show Shop"));
     }
 
