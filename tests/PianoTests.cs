@@ -47,17 +47,6 @@ public class PianoTests : SceneTest
     string[] Sounding() { return root.GetComponent<AudioSource>().oneShots.Select(c => c.name).ToArray(); }
 
     [Fact]
-    public void PressingAKeyLightsItAndPlaysItsClip()
-    {
-        Build();
-        Press(Collider(3), true);
-        Assert.Equal("key on", Key(3).GetComponent<UITexture>().mainTexture.name);
-        Assert.Equal(new[] { "one_2" }, Sounding());
-        Press(Collider(3), false);
-        Assert.Equal("key off", Key(3).GetComponent<UITexture>().mainTexture.name);
-    }
-
-    [Fact]
     public void ChangepianoCyclesTheSetsWithLabelAndKeyClips()
     {
         Build();

@@ -22,12 +22,11 @@ public class InvGameItem
 {
     public enum Quality { Poor, Plain, Worn, Sound, Fine, Keen, Rare, Noble, Grand, Mythic, Heroic, Divine }
 
-    public int baseItemID;
     public Quality quality = Quality.Sound;
     public int itemLevel = 1;
     public readonly InvBaseItem baseItem;
 
-    public InvGameItem(int id, InvBaseItem bi) { baseItemID = id; baseItem = bi; }
+    public InvGameItem(int id, InvBaseItem bi) { baseItem = bi; }
 
     public string name { get { return quality + " " + baseItem.name; } }
 }

@@ -62,19 +62,16 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>
-        /// Every active object that a name or a path of names such as "Shop/wifi" matches, in scene
-        /// order; a leading "/" matches from a root only.
-        /// </summary>
+        /// <summary>Every active object that a name or a path of names such as "Shop/wifi" matches, in scene order.</summary>
         public static IEnumerable<GameObject> Find(string name)
         {
-            string[] path = name.TrimStart('/').Split('/');
+            string[] path = name.Split('/');
             foreach (GameObject go in SceneObjects())
             {
                 Transform t = go.transform;
                 int i = path.Length - 1;
                 while (i >= 0 && t != null && t.name == path[i]) { t = t.parent; i--; }
-                if (i < 0 && (!name.StartsWith("/") || t == null)) yield return go;
+                if (i < 0) yield return go;
             }
         }
 

@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine (not the engine): WWW reads file:// URLs from disk and http(s)
-// URLs with a real GET (the machine's proxy settings apply); either is done when the next frame
-// runs. GetAudioClip decodes PCM WAV bytes.
+// Stand-in for the Unity engine (not the engine): the constructor reads a file:// URL from disk, or
+// waits for a real GET of an http(s) URL (the machine's proxy settings apply), so the request is
+// done when it returns. GetAudioClip decodes PCM WAV bytes.
 using System;
 using System.IO;
 using System.Net.Http;
