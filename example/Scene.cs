@@ -251,6 +251,7 @@ public static class Scene
         recPanel.grid = Obj("RecAnchor", recPanel.gameObject, typeof(UIGrid));
         recPanel.DirLabel = Obj("DirLabel", recPanel.gameObject, typeof(UILabel));
         recPanel.Prefab_element = recPanel.Pregab_element_new = Row(ui, "RecRow", typeof(RecElement_Scr), true);
+        Button("RecTrackButton", cam.GetComponent<AudioListenerRecorder>(), "RecTrack");
         Button("RecListButton", recPanel, "InitSpisok");
         Button("RecClearButton", recPanel, "ClearSpisok");
 

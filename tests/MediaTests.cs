@@ -29,9 +29,12 @@ public class MediaTests : SceneTest, IDisposable
         return path;
     }
 
+    string take;
+
     public void Dispose()
     {
         foreach (string f in Directory.GetFiles(Folder(), "mt5_*.wav")) File.Delete(f);
+        if (take != null) File.Delete(take);
     }
 
     static GameObject[] Rows(string list) { return Find(list).transform.Cast<Transform>().Select(t => t.gameObject).ToArray(); }
@@ -95,6 +98,31 @@ public class MediaTests : SceneTest, IDisposable
         Assert.Equal("mt5_2.wav", PlayerPrefs.GetString("SavedSampleName_1"));
         Assert.False(PlayerPrefs.HasKey("SavedSampleName_2"));
         Assert.Equal(new[] { "mt5_2.wav", "mt5_0.wav" }, Rows("RecAnchor").Select(Label));
+    }
+
+    [Fact]
+    public void RecordingTheTrackSavesATakeOfWhatPlaysAsTheNewestRecording()
+    {
+        Wav(0, 3, 4000);
+        StartScene();
+        Do("click RecListButton", "click RecRow(Clone)/Play#1", "click RecTrackButton", "wait 2");
+        Assert.Equal(1, PlayerPrefs.GetInt("NowRecording"));
+        Do("click RecTrackButton", "click RecListButton");
+        Assert.Equal(0, PlayerPrefs.GetInt("RecNow") + PlayerPrefs.GetInt("NowRecording"));
+        take = PlayerPrefs.GetString("SavedSamplePath_1");
+        float seconds, rises = 0, last = 0;
+        using (WaveFileReader reader = new WaveFileReader(take))
+        {
+            seconds = (float)reader.TotalTime.TotalSeconds;
+            for (float[] frame; (frame = reader.ReadNextSampleFrame()) != null; last = frame[0])
+                if (last < 0 && frame[0] >= 0) rises++;
+        }
+        Assert.InRange(seconds, 2f, 2.05f);
+        Assert.InRange(rises / seconds, 3950, 4050);
+        GameObject newest = Rows("RecAnchor")[0];
+        Assert.Equal(Path.GetFileName(take), Label(newest));
+        Do("click RecRow(Clone)/Play#1", "wait 0.1");
+        Assert.Equal(seconds, newest.GetComponent<AudioSource>().clip.length, 3);
     }
 
     [Fact]

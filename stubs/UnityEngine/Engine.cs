@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (not the engine): the host's side of it. The host (the start, or a
 // test) builds the scene, then runs frames: Start once, FixedUpdate, Update, coroutines, Invoke
-// timers, audio time, LateUpdate, then the objects destroyed in the frame go.
+// timers, audio time and the listener's mix, LateUpdate, then the objects destroyed in the frame go.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -110,18 +110,18 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Calls a script's method by name, with the value as its argument where it takes one and
-        /// defaults for the rest. An exception is logged, as the engine does. Returns false when
-        /// the script has no such method.
+        /// Calls a script's method by name, with the values as its first arguments where it takes
+        /// them and defaults for the rest. An exception is logged, as the engine does. Returns
+        /// false when the script has no such method.
         /// </summary>
-        internal static bool Call(Component target, string name, object value)
+        internal static bool Call(Component target, string name, params object[] values)
         {
             MethodInfo m = Method(target.GetType(), name);
             if (m == null) return false;
             ParameterInfo[] ps = m.GetParameters();
             object[] args = new object[ps.Length];
             for (int i = 0; i < ps.Length; i++)
-                args[i] = i == 0 && value != null ? value : ps[i].HasDefaultValue ? ps[i].DefaultValue : null;
+                args[i] = values != null && i < values.Length && values[i] != null ? values[i] : ps[i].HasDefaultValue ? ps[i].DefaultValue : null;
             try { m.Invoke(target, args); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
             return true;
@@ -169,6 +169,13 @@ namespace UnityEngine
             foreach (GameObject go in SceneObjects())
                 foreach (Component c in go.components)
                     if (c is AudioSource) ((AudioSource)c).Advance(deltaTime);
+            // The listener's scripts get the frame's mix, stereo interleaved.
+            foreach (AudioListener listener in Object.FindObjectsOfType(typeof(AudioListener)))
+            {
+                float[] data = AudioListener.Output((int)Math.Round(deltaTime * AudioSettings.outputSampleRate));
+                foreach (Component c in listener.gameObject.components.ToArray())
+                    if (c is MonoBehaviour && ((MonoBehaviour)c).isActiveAndEnabled) Call(c, "OnAudioFilterRead", data, 2);
+            }
             Each("LateUpdate");
             DestroyNow();
             Input.NextFrame();
