@@ -40,13 +40,7 @@ public class AudioListenerRecorder : MonoBehaviour
             return;
         }
 
-        // The folder RecPanel_Scr.DeleteElement deletes from, chosen the same way.
-        string folder = "/mnt/sdcard/Music/DJ MIX PADS/";
-        foreach (string card in new[] { "/storage/extSdCard/", "/storage/sdcard0/", "/sdcard/" })
-        {
-            if (Directory.Exists(card)) folder = card;
-        }
-        folder = Directory.CreateDirectory(folder + "DJMIXPADS/").FullName;
+        string folder = Directory.CreateDirectory(RecPanel_Scr.Folder()).FullName;
         string name = "Track_" + DateTime.Now.ToString("yyyyMMdd_HHmmss_fff") + ".wav";
         string path = Path.Combine(folder, name);
         WriteWav(path, take.ToArray(), channels, AudioSettings.outputSampleRate);

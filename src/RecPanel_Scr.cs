@@ -14,10 +14,9 @@ public class RecPanel_Scr : MonoBehaviour
 		public		GameObject	DirLabel;
 		
 	/// <summary>
-	/// Removes the file of entry Num and shifts later entries down one key, so indices stay
-	/// contiguous from 0.
+	/// The folder that saved recordings are written to and deleted from.
 	/// </summary>
-	public void DeleteElement(int Num)
+	public static string Folder()
 	{
 				string _path;
 				_path = "/mnt/sdcard/Music/DJ MIX PADS/";
@@ -44,12 +43,16 @@ public class RecPanel_Scr : MonoBehaviour
 				}
 				
 						_path += "DJMIXPADS/";
-						
-						
-		
-		
-		
-				string path = System.IO.Path.Combine(_path,PlayerPrefs.GetString("SavedSampleName_"+Num));
+				return _path;
+	}
+	
+	/// <summary>
+	/// Removes the file of entry Num and shifts later entries down one key, so indices stay
+	/// contiguous from 0.
+	/// </summary>
+	public void DeleteElement(int Num)
+	{
+				string path = System.IO.Path.Combine(Folder(),PlayerPrefs.GetString("SavedSampleName_"+Num));
 				
 				if(System.IO.File.Exists(path))
 				{

@@ -8,14 +8,8 @@ using Xunit;
 /// <summary>The mic pad, the recordings list, the song list and the visualizer, run from the start.</summary>
 public class MediaTests : SceneTest, IDisposable
 {
-    /// <summary>The folder RecPanel_Scr.DeleteElement deletes from (made if missing).</summary>
-    static string Folder()
-    {
-        string path = "/mnt/sdcard/Music/DJ MIX PADS/";
-        foreach (string d in new[] { "/storage/extSdCard/", "/storage/sdcard0/", "/sdcard/" })
-            if (Directory.Exists(d)) path = d;
-        return Directory.CreateDirectory(path + "DJMIXPADS/").FullName;
-    }
+    /// <summary>The folder RecPanel_Scr.Folder() names (made if missing).</summary>
+    static string Folder() { return Directory.CreateDirectory(RecPanel_Scr.Folder()).FullName; }
 
     /// <summary>Saved entry i: a mono PCM WAV of a sine at hz (0: silence) in the folder, unless missing.</summary>
     static string Wav(int i, float seconds, float hz, bool missing = false, int rate = 44100)
