@@ -98,7 +98,7 @@ public class goMic : MonoBehaviour
 
     void OnClick()
     {
-        if (GetComponent<AudioSource>().clip == null)
+        if (GetComponent<AudioSource>().clip == null && yea)
         {
             if (!Camera.main.GetComponent<LAFM_MainScr>().isRecording_sv)
             {
@@ -126,8 +126,8 @@ public class goMic : MonoBehaviour
             }
             else
             {
-                // After a long press that started recording, the release click is consumed and
-                // does not toggle playback.
+                // After a long press that started recording, the release click is consumed: it
+                // neither stops the recording nor toggles playback.
                 yea = true;
             }
         }

@@ -170,6 +170,7 @@ public class tutorialDJ : MonoBehaviour
             PlayerPrefs.SetInt("mainTutor", 1);
             TutLock.GetComponent<UITexture>().mainTexture = textureLock;
             hideTutor();
+            phaseMainTutor = 3;
         }
     }
 

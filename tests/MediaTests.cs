@@ -60,6 +60,21 @@ public class MediaTests : SceneTest, IDisposable
     }
 
     [Fact]
+    public void HoldingTheEmptyMicPadRecordsAndTheClickAtItsReleaseDoesNotStopIt()
+    {
+        StartScene();
+        UISprite bar = Find("Mic/LAFM_progress_bar").GetComponent<UISprite>();
+        // NGUI clicks when a hold ends; the start's release sends no click, so it is sent here.
+        Do("press Mic", "wait 1.5", "release Mic");
+        Find("Mic").SendMessage("OnClick", null);
+        Do("wait 0.5");
+        Assert.Equal(1f, bar.alpha);
+        Do("click Mic", "wait 0.1");
+        Assert.Equal(0f, bar.alpha);
+        Assert.InRange(Find("Mic").GetComponent<AudioSource>().clip.length, 0.9f, 1.1f);
+    }
+
+    [Fact]
     public void RecordingRowsPlayTheirWavsStopSeekAndDeleteTheFileAndRenumber()
     {
         string first = Wav(0, 2, 440), second = Wav(1, 3, 440);
@@ -185,6 +200,9 @@ public class MediaTests : SceneTest, IDisposable
         StartScene();
         UISprite[] bars = Rows("Visualizer_BG").Select(r => r.GetComponent<UISprite>()).ToArray();
         Assert.Equal(10, bars.Length);
+        // Rows darken from the middle out: the edge rows keep V_dark (0.4) of C_down's green (0.8).
+        Assert.Equal(0.32f, bars[0].color.g, 3);
+        Assert.Equal(0.747f, bars[4].color.g, 3);
         Do("click RecListButton", "click RecRow(Clone)/Play#3", "wait 1");
         Assert.True(Rows("RecAnchor")[2].GetComponent<AudioSource>().isPlaying);
         Assert.All(bars, b => Assert.Equal(0f, b.alpha));
