@@ -62,11 +62,11 @@ public class OwnTrack : MonoBehaviour {
 		{
 			// Stops every source tagged "demos", so rows need that tag to be stopped when another
 			// starts.
-			foreach(GameObject durr1 in GameObject.FindGameObjectsWithTag("demos"))//проходим по всем объектам с тегом демос
+			foreach(GameObject demo in GameObject.FindGameObjectsWithTag("demos"))//проходим по всем объектам с тегом демос
 			{//и в каждом
-				if(durr1.GetComponent<AudioSource>()) //ищем наличие аудио саурса 
+				if(demo.GetComponent<AudioSource>()) //ищем наличие аудио саурса 
 				{//при наличие 
-					durr1.GetComponent<AudioSource>().Stop();//стопим
+					demo.GetComponent<AudioSource>().Stop();//стопим
 				}
 			}
 			GetComponent<AudioSource>().Play();//воспроизводим таковой

@@ -26,7 +26,7 @@ public class Shop : MonoBehaviour, IStoreListener
     public static Action OnRestore;
     private static ContainerUnlock me;
     
-    public bool isСonnected = false;
+    public bool isConnected = false;
 
     public bool firstStart=false;
 
@@ -155,7 +155,7 @@ public class Shop : MonoBehaviour, IStoreListener
     private IEnumerator Buying(int id)
     {
         yield return StartCoroutine(ProcessCheckInternetConnection());
-        if (isСonnected == true)
+        if (isConnected == true)
         {
             if (isInitialized)
             {
@@ -346,11 +346,11 @@ public class Shop : MonoBehaviour, IStoreListener
         WWW www = new WWW("http://status.example/api/utils/ping");
         StartCoroutine(WaitForRequest(www));
         yield return StartCoroutine(WaitForRequest(www));
-        Debug.Log("Connect = " + isСonnected);
+        Debug.Log("Connect = " + isConnected);
         Debug.Log("StartCheckInternetConnection___!!!!Coroutine");
-        if (isСonnected == false)
+        if (isConnected == false)
         {
-            Debug.Log("StartCheckInternetConnection___!!!  _isConnect = " + isСonnected);
+            Debug.Log("StartCheckInternetConnection___!!!  _isConnect = " + isConnected);
             wifi.GetComponent<UIPanel>().alpha = 1;
         }       
     }
@@ -360,11 +360,11 @@ public class Shop : MonoBehaviour, IStoreListener
         yield return www;
         if (www.error == null)
         {
-            isСonnected = true;
+            isConnected = true;
         }
         else
         {
-            isСonnected = false;
+            isConnected = false;
         }
     }
 

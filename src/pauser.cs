@@ -12,7 +12,7 @@ public class pauser : MonoBehaviour {
     /// Slots 0..35 hold the playing flags of the "ABC" players and slot 36 holds the mic. More than
     /// 36 players would overrun into the mic slot.
     /// </summary>
-    private bool[] isMute = new bool[37];
+    private bool[] wasPlaying = new bool[37];
 
     private bool forrec;	
 	void Start () {
@@ -35,7 +35,7 @@ public class pauser : MonoBehaviour {
         {
             // Players are indexed in the order FindGameObjectsWithTag returns them. AllGo assumes
             // the same order when it restores them.
-            isMute[os] = objABC.GetComponent<Player>().isPlaying;
+            wasPlaying[os] = objABC.GetComponent<Player>().isPlaying;
             objABC.GetComponent<Player>().isPlaying = false;
             objABC.GetComponent<AudioSource>().Pause();
             os++;
@@ -47,7 +47,7 @@ public class pauser : MonoBehaviour {
             objFX.GetComponent<AudioSource>().Pause();
         }
 
-        isMute[36] = mic.GetComponent<AudioSource>().isPlaying;
+        wasPlaying[36] = mic.GetComponent<AudioSource>().isPlaying;
 
         mic.GetComponent<AudioSource>().Pause();
 
@@ -68,15 +68,15 @@ public class pauser : MonoBehaviour {
         {
             // Only players that were playing are flagged toStart. FX and demo sources are not
             // resumed here.
-            objABC.GetComponent<Player>().isPlaying = isMute[os];
-            if (isMute[os])
+            objABC.GetComponent<Player>().isPlaying = wasPlaying[os];
+            if (wasPlaying[os])
             {
                 objABC.GetComponent<Player>().toStart = true;
             }
             os++;
         }
 
-        if (isMute[36])
+        if (wasPlaying[36])
         {
             mic.GetComponent<AudioSource>().UnPause();
         }
