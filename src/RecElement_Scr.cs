@@ -46,7 +46,7 @@ public class RecElement_Scr : MonoBehaviour
 										{
 												Tex_new = Tex_stop;
 										}
-										transform.		FindChild("Slider").GetComponent<UISlider>().value = GetComponent<AudioSource>().time/(float)GetComponent<AudioSource>().clip.length;										
+										transform.FindChild("Slider").GetComponent<UISlider>().value = GetComponent<AudioSource>().time/GetComponent<AudioSource>().clip.length;										
 							}
 							else
 							{
@@ -92,9 +92,7 @@ public class RecElement_Scr : MonoBehaviour
 								}
 						}				
 				
-										string path;
-								
-										path = PlayerPrefs.GetString("SavedSamplePath_"+Num);
+										string path = PlayerPrefs.GetString("SavedSamplePath_"+Num);
 										if(System.IO.File.Exists(path))
 										{
 												StartCoroutine(LoadAudioFile(path));

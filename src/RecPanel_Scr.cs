@@ -127,9 +127,6 @@ public class RecPanel_Scr : MonoBehaviour
 				}
 		}
 		int Num = 0;
-		
-		
-		Num = 0;
 		// Counts entries up to the first missing index, so nothing after a gap is listed.
 		while(PlayerPrefs.HasKey("SavedSampleName_"+Num))
 		{

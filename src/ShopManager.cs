@@ -342,7 +342,6 @@ public class Shop : MonoBehaviour, IStoreListener
 
     public IEnumerator ProcessCheckInternetConnection()
     {
-        WWWForm form = new WWWForm();
         WWW www = new WWW("http://status.example/api/utils/ping");
         StartCoroutine(WaitForRequest(www));
         yield return StartCoroutine(WaitForRequest(www));

@@ -69,9 +69,8 @@ public class VisualizerInit : MonoBehaviour {
         {
             for (int i = 0; i < numSamples; i++)
             {
-                float temp_output = 0;
                 // Weighting by (i+1) lifts the weaker high bins. Bin 0 is scaled ×1, bin 127 ×128.
-                temp_output = V_mnog * (numberleft[i] + numberright[i]) * (i + 1) / (V_sources_num);
+                float temp_output = V_mnog * (numberleft[i] + numberright[i]) * (i + 1) / (V_sources_num);
                 // Peak hold: a higher reading jumps up at once, and a lower one decays 5% per
                 // frame.
                 if (total[i] > temp_output)
@@ -84,9 +83,7 @@ public class VisualizerInit : MonoBehaviour {
                 }
             }
 
-            int V_line = 0;
-
-            V_line = V_ynum;
+            int V_line = V_ynum;
 
             // Only the first V_max_freq share of bins is used. For example, 128×0.75 = 96 bins
             // over 10 rows gives 9.6 per row: row 0 covers bins 0–8, row 1 bins 9–18.
@@ -127,15 +124,10 @@ public class VisualizerInit : MonoBehaviour {
 		// 0.98 leaves a 1% margin on each side. For example, 10 rows are 0.098 high each.
 		var V_width = 0.98f / V_xnum;
 		var V_height = 0.98f / V_ynum;
-		Vector3 temp_vec3 = new Vector3(0,0,0);
 
 		for(int j = 0; j < V_xnum; j++) {
 			for(int i = 0; i < V_ynum; i++) {
-				temp_vec3.x = 0;
-				temp_vec3.y = 0;
-				temp_vec3.z = 0;
-
-				GameObject clonedObject = Instantiate(Obj_to_clone, temp_vec3, Quaternion.identity) as GameObject;
+				GameObject clonedObject = Instantiate(Obj_to_clone, Vector3.zero, Quaternion.identity) as GameObject;
 				clonedObject.transform.parent = Obj_frame.transform;
 				
 				clonedObject.transform.localScale = new Vector3(1,1,1);
@@ -162,7 +154,7 @@ public class VisualizerInit : MonoBehaviour {
 				
 				// Clones start invisible until the first spectrum frame.
 				clonedObject.GetComponent<UISprite>().alpha = 0;
-				Obj_clone[i,j] = clonedObject.gameObject;
+				Obj_clone[i,j] = clonedObject;
 			}
 		}
 	}

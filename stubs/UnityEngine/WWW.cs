@@ -62,6 +62,4 @@ namespace UnityEngine
             }
         }
     }
-
-    public class WWWForm { }
 }
