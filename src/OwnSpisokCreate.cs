@@ -25,8 +25,8 @@ public class OwnSpisokCreate : MonoBehaviour {
 			}
             // Parent is set first, so scale and position are relative to the grid.
             Element.transform.parent=transform; //из грида делаем отца для префабаov
-            Element.transform.localScale=new Vector3(1f,1f,1f); //скайлуем
-            Element.transform.localPosition=new Vector3(0f,0f,0f);//позиции в локал
+            Element.transform.localScale=Vector3.one; //скайлуем
+            Element.transform.localPosition=Vector3.zero;//позиции в локал
             Element.GetComponent<AudioSource>().clip=aclip[i]; // добавляем в инспектор аудиоклиз 
             // Both prefabs must keep the label at child 1 and the slider at child 2.
             Element.transform.GetChild(1).GetComponent<UILabel>().text =aclip[i].name; //присваиваем имя 

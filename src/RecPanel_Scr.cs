@@ -158,7 +158,7 @@ public class RecPanel_Scr : MonoBehaviour
 				{
 						// Rows are parented in reverse order, newest first.
 						Obj_elements[Obj_elements.Length-1 - i].transform.parent = Anchor.transform;
-						Obj_elements[Obj_elements.Length-1 - i].transform.localScale = new Vector3(1,1,1);
+						Obj_elements[Obj_elements.Length-1 - i].transform.localScale = Vector3.one;
 			
 						Obj_elements[Obj_elements.Length-1 - i].transform.GetChild(3).GetComponent<UIWidget>().depth = 10;
 						// Setting the slider to 1 and then 0 makes its value actually change, so
@@ -176,7 +176,7 @@ public class RecPanel_Scr : MonoBehaviour
 	
 		
 			
-		Anchor.transform.localPosition = new Vector3(0,0,0);
+		Anchor.transform.localPosition = Vector3.zero;
 		
 		// Only one entry is removed per call, the oldest at index 0.
 		if(Obj_elements.Length > 20)

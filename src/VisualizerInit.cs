@@ -20,9 +20,9 @@ public class VisualizerInit : MonoBehaviour {
 	private GameObject[,] Obj_clone = new GameObject[100, 100];
 
 	private float[] Vm_darker = new float[100];
-	private float[] numberleft = new float[128];
-	private float[] numberright = new float[128];
-	private float[] total = new float[128];
+	private float[] numberleft = new float[numSamples];
+	private float[] numberright = new float[numSamples];
+	private float[] total = new float[numSamples];
 
 	private bool isEnd;
 	const int numSamples = 128;
@@ -130,7 +130,7 @@ public class VisualizerInit : MonoBehaviour {
 				GameObject clonedObject = Instantiate(Obj_to_clone, Vector3.zero, Quaternion.identity) as GameObject;
 				clonedObject.transform.parent = Obj_frame.transform;
 				
-				clonedObject.transform.localScale = new Vector3(1,1,1);
+				clonedObject.transform.localScale = Vector3.one;
 				clonedObject.GetComponent<UISprite>().SetAnchor(Obj_frame.transform);
 
 				clonedObject.GetComponent<UISprite>().leftAnchor.relative = 0.01f + j * V_width;
