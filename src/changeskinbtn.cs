@@ -57,8 +57,7 @@ public class changeskinbtn : MonoBehaviour
         // and fxB restarts in both cases.
         if (pressed)
         {
-            // Loop buttons are reskinned before the main buttons. This order is kept, but the
-            // shown code does not prove it is required.
+            // Loop buttons are reskinned before the main buttons.
             ChangeLoopButtons1();
             ChangeOneshotButtons1();
             ChangeMainButtons1();
