@@ -166,9 +166,7 @@ namespace UnityEngine
                     invokes.Remove(i);
                     if (i.target != null) Call(i.target, i.method, null);
                 }
-            foreach (GameObject go in SceneObjects())
-                foreach (Component c in go.components)
-                    if (c is AudioSource) ((AudioSource)c).Advance(deltaTime);
+            foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource))) source.Advance(deltaTime);
             // The listener's scripts get the frame's mix, stereo interleaved.
             foreach (AudioListener listener in Object.FindObjectsOfType(typeof(AudioListener)))
             {

@@ -58,7 +58,7 @@ namespace UnityEngine
             catch (Exception e)
             {
                 Debug.LogError("Cannot decode " + url + ": " + e.Message);
-                return AudioClip.Create(name, 0, 1, 44100, stream);
+                return AudioClip.Create(name, 0, 1, AudioSettings.outputSampleRate, stream);
             }
         }
     }
